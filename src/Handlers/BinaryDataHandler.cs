@@ -42,7 +42,7 @@ namespace Mosaic.Persist.Runtime.Handlers
         {
             if (value == null)
             {
-                _data.Remove(key);
+                Delete(key);
                 return;
             }
 
