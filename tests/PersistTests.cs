@@ -43,6 +43,7 @@ namespace Mosaic.Persist.Runtime.Tests
             var store = new BinaryDataHandler(path);
             store.SetValue("score", 42);
             store.SetValue("player", new Player { Name = "Ada", Level = 3 });
+            store.SetValue("team", new List<Player> { new Player { Name = "Bo" } });
             store.SetValue("deleted", 4);
             store.Delete("deleted");
             store.SetValue("nulled", 3);
@@ -51,10 +52,12 @@ namespace Mosaic.Persist.Runtime.Tests
             var reread = new BinaryDataHandler(path);
             Assert.Equal(42, reread.GetValue("score", 0));
             Assert.Equal(3, reread.GetValue<Player>("player").Level);
+            Assert.Equal("Bo", reread.GetValue<List<Player>>("team")[0].Name);
             Assert.Equal(-1, reread.GetValue("nulled", -1));
             Assert.Equal(-1, reread.GetValue("deleted", -1));
             Assert.Equal("none", reread.GetValue("missing", "none"));
             Assert.Equal("other", reread.GetValue("score", "other"));
+            Assert.Equal(-1, reread.GetValue("player", -1));
 
             reread.Clear();
             Assert.Equal(0, new BinaryDataHandler(path).GetValue("score", 0));

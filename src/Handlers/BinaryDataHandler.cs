@@ -27,7 +27,14 @@ namespace Mosaic.Persist.Runtime.Handlers
             {
                 if (val is SerializedJson json)
                 {
-                    return JsonConvert.DeserializeObject<T>(json.JsonData);
+                    try
+                    {
+                        return JsonConvert.DeserializeObject<T>(json.JsonData);
+                    }
+                    catch (JsonException)
+                    {
+                        return defaultValue;
+                    }
                 }
                 // Örneğin depolanan type ile T uyumlu ise cast:
                 if (val is T t)
@@ -110,7 +117,18 @@ namespace Mosaic.Persist.Runtime.Handlers
 
             Type type = obj.GetType();
             // Eğer tipin [Serializable] attribute'u varsa veya primitive type ise
-            return type.IsSerializable || type.GetCustomAttributes(typeof(SerializableAttribute), false).Length > 0;
+            if (!(type.IsSerializable || type.GetCustomAttributes(typeof(SerializableAttribute), false).Length > 0)) return false;
+
+            // İçindeki elemanlar ve alanlar da serileştirilebilmeli (ör. [Serializable] olmayan sınıfların listesi)
+            try
+            {
+                new BinaryFormatter().Serialize(Stream.Null, obj);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         [Serializable]
